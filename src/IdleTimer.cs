@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class IdleTimer : MonoBehaviour {
+
+	/// <summary>
+	/// Whole seconds since device boot; integer division drops the fractional milliseconds before
+	/// conversion, e.g. 12345 ms gives 12.
+	/// </summary>
+	static double GetAndroidElapsedRealtime()
+	{
+		AndroidJavaObject clock = new AndroidJavaObject("android.os.SystemClock");
+		long elapsedRealtime = clock.CallStatic<long>("elapsedRealtime");
+		return System.Convert.ToDouble(elapsedRealtime / 1000);
+	}
+    
+	static double GetAppleElapsedRealtime()
+	{
+		return -1;
+	}
+
+	public static double GetElapsedTime()
+	{
+		return IdleTimer.GetAndroidElapsedRealtime();
+	}
+}

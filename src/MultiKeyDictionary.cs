@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>> {
+    /// <summary>
+    /// Reading an absent key adds an empty inner dictionary.
+    /// </summary>
+    public new Dictionary<T2, T3> this[T1 key] {
+        get {
+            if (!ContainsKey(key)) {
+                Add(key, new Dictionary<T2, T3>());
+            }
+            Dictionary<T2, T3> value;
+            TryGetValue(key, out value);
+            return value;
+        }
+    }
+
+    public bool ContainsKey(T1 key1, T2 key2) {
+        Dictionary<T2, T3> value;
+        TryGetValue(key1, out value);
+        // Unlike the indexer, this adds nothing for an absent key.
+        if (value == null) {
+            return false;
+        }
+        return value.ContainsKey(key2);
+    }
+}

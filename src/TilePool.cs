@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A pool of tiles using the shared AbstractPool.
+/// </summary>
+public class TilePool : AbstractPool<Tile> {
+
+}
