@@ -1,7 +1,5 @@
 using TMPro;
 using UnityEngine;
-using UnityEngine.Advertisements;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 public class MainGui : MonoBehaviour {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
 public class OfflinePanel : MonoBehaviour {
 
     public Transform panel;

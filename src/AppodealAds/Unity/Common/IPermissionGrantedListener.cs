@@ -1,4 +1,3 @@
-using AppodealAds.Unity.Utils;
 
 namespace AppodealAds.Unity.Common
 {

@@ -1,0 +1,25 @@
+using System;
+using System.Globalization;
+
+/// <summary>
+/// Short money format: below 1,000 the whole number; from 1,000 on at most two decimals with K, M,
+/// B or T, e.g. 1234 gives 1.23K.
+/// </summary>
+public static class NumbersTools
+{
+    private static readonly string[] Suffixes = { "", "K", "M", "B", "T" };
+
+    public static string Format(double value)
+    {
+        int unit = 0;
+        while (Math.Abs(value) >= 1000 && unit < Suffixes.Length - 1)
+        {
+            value /= 1000;
+            unit++;
+        }
+
+        // Cut, not rounded, so 999,999 stays 999.99K rather than 1000K.
+        double shown = unit == 0 ? Math.Floor(value) : Math.Floor(value * 100) / 100;
+        return shown.ToString("0.##", CultureInfo.InvariantCulture) + Suffixes[unit];
+    }
+}
