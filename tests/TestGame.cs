@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -42,4 +43,29 @@ public abstract class TestGame : IDisposable
         Player.Quit();
         Player.Boot(prefs);
     }
+
+    /// <summary>The board as show prints it: tile number to what stands on it.</summary>
+    protected Dictionary<int, string> Board()
+    {
+        return Play("show").Split('\n').SkipWhile(l => l != "Board:").Skip(1).Where(l => l.Contains(':'))
+            .ToDictionary(l => int.Parse(l.Split(':')[0]), l => l.Substring(l.IndexOf(':') + 1).Trim());
+    }
+
+    /// <summary>A stored case: weapons of the given tiers on tiles 0, 1, 2, ...</summary>
+    protected static SaveManager.CaseSave Stored(int level = 1, int maxTier = 0, double money = 0, params int[] tiers)
+    {
+        var save = new SaveManager.CaseSave { Level = level, MaxWeaponTier = maxTier, Money = money };
+        for (int i = 0; i < tiers.Length; i++) save.Weapons.Add(new SaveManager.WeaponSave(tiers[i], i));
+        return save;
+    }
+
+    /// <summary>Stores a case's progress as the game would, through SaveManager's own bytes.</summary>
+    protected static void Seed(int caseNumber, SaveManager.CaseSave save)
+    {
+        var seeder = new GameObject("Seeder").AddComponent<SaveManager>();
+        PlayerPrefs.SetString("case" + caseNumber, Convert.ToBase64String(seeder.CaseToBytes(save)));
+        UnityEngine.Object.DestroyImmediate(seeder.gameObject);
+    }
+
+    protected string Open(int caseNumber) { return Play("click OpenCase" + caseNumber, "wait 1"); }
 }
