@@ -3,11 +3,10 @@ using UnityEngine.SceneManagement;
 
 public class SceneLauncher : MonoBehaviour {
 
-	/// <summary>
-	/// Does nothing; the case ID is ignored.
-	/// </summary>
 	public void OpenCase(int caseID)
     {
+        GlobalManager.Instance.LoadingCase(caseID);
+        SceneManager.LoadScene("Case");
     }
 
 }
