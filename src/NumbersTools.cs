@@ -18,8 +18,9 @@ public static class NumbersTools
             unit++;
         }
 
-        // Cut, not rounded, so 999,999 stays 999.99K rather than 1000K.
-        double shown = unit == 0 ? Math.Floor(value) : Math.Floor(value * 100) / 100;
+        // Cut, not rounded, so 999,999 stays 999.99K rather than 1000K; the inner rounding only
+        // drops floating-point noise such as 459.99999999999994 for 400 x 1.15.
+        double shown = unit == 0 ? Math.Floor(Math.Round(value, 6)) : Math.Floor(Math.Round(value * 100, 6)) / 100;
         return shown.ToString("0.##", CultureInfo.InvariantCulture) + Suffixes[unit];
     }
 }
