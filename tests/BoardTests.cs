@@ -63,7 +63,8 @@ public class BoardTests : TestGame
         Seed(0, Stored(maxTier: 2, tiers: new[] { 0, 0, 2, 1 }));
         Open(0);
 
-        var board = Play("drag 0 1", "wait 0.2") == null ? null : Board();
+        Play("drag 0 1", "wait 0.2");
+        var board = Board();
         Assert.Equal("empty", board[0]);
         Assert.StartsWith("Pistols 2", board[1]);
         Assert.Equal(1, StatsManager.Instance.MergesDone);
