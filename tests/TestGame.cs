@@ -29,12 +29,13 @@ public abstract class TestGame : IDisposable
         File.Delete(prefs);
     }
 
-    /// <summary>Runs the commands and returns what they printed.</summary>
+    /// <summary>Runs the commands and returns what was printed since the last call (or the start).</summary>
     protected string Play(params string[] commands)
     {
-        output.GetStringBuilder().Clear();
         foreach (var c in commands) Player.Run(c);
-        return output.ToString();
+        var printed = output.ToString();
+        output.GetStringBuilder().Clear();
+        return printed;
     }
 
     /// <summary>A restart: the app leaves and the program starts again on the same PlayerPrefs.</summary>

@@ -45,6 +45,11 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            foreach (var go in Objects)
+            {
+                go.destroyed = true;
+                foreach (var c in go.components) c.destroyed = true;
+            }
             foreach (var type in typeof(Engine).Assembly.GetTypes())
             {
                 if (type == typeof(Engine) || type.ContainsGenericParameters) continue;
