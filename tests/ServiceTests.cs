@@ -24,9 +24,7 @@ public class ServiceTests : TestGame
     [Fact]
     public void ARewardedVideoPausesGameTimeUntilItCloses()
     {
-        var save = Stored(maxTier: 3, tiers: new[] { 3 });
-        save.DeviceUptime = IdleTimer.GetElapsedTime() - 100;
-        Seed(0, save);
+        SeedAndLeave(0, Stored(maxTier: 3, tiers: new[] { 3 }), 100);
         Open(0);
         var scaleDuringReward = -1f;
         AdsManager.OnDoubleOfflineFinished += () => scaleDuringReward = Time.timeScale;

@@ -67,9 +67,7 @@ public class ShopTests : TestGame
     [Fact]
     public void OfflineEarningsPayATenthOfIncomeAndDropCratesAndDoubleThroughAnAd()
     {
-        var save = Stored(maxTier: 3, tiers: new[] { 3, 3 });
-        save.DeviceUptime = IdleTimer.GetElapsedTime() - 600;
-        Seed(0, save);
+        SeedAndLeave(0, Stored(maxTier: 3, tiers: new[] { 3, 3 }), 600);
 
         var shown = Play("click OpenCase0", "wait 0.5", "show");
 

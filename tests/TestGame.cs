@@ -68,5 +68,13 @@ public abstract class TestGame : IDisposable
         UnityEngine.Object.DestroyImmediate(seeder.gameObject);
     }
 
+    /// <summary>Stores a case stamped with the device's clock, then the app is away for the given seconds.</summary>
+    protected void SeedAndLeave(int caseNumber, SaveManager.CaseSave save, float seconds)
+    {
+        save.DeviceUptime = IdleTimer.GetElapsedTime();
+        Seed(caseNumber, save);
+        Play("pause " + seconds);
+    }
+
     protected string Open(int caseNumber) { return Play("click OpenCase" + caseNumber, "wait 1"); }
 }
