@@ -58,8 +58,6 @@ namespace UnityEngine
         internal string scene;
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -90,8 +88,6 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component, new() { return (T)Attach(new T()); }
-
-        public Component AddComponent(Type type) { return Attach((Component)Activator.CreateInstance(type)); }
 
         public T GetComponent<T>()
         {
