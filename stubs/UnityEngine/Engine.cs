@@ -85,12 +85,7 @@ namespace UnityEngine
             hostSeconds += FrameTime;
             Time.Advance(FrameTime);
             Triggers();
-            foreach (var b in Behaviours.ToList())
-                if (b.enabledCalled && !b.destroyed && !b.started)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            StartNew();
             foreach (var b in Behaviours.ToList())
                 if (b.enabledCalled && !b.destroyed && b.started)
                     Call(b, "Update");
@@ -146,6 +141,13 @@ namespace UnityEngine
             foreach (var go in Objects.Where(g => g.scene == name).ToList())
                 foreach (var c in go.components.ToList())
                     Sync(c);
+            StartNew();
+            SceneManager.RaiseActiveSceneChanged(old, SceneManager.GetActiveScene());
+        }
+
+        /// <summary>Start, once, for each running behaviour that has not had it, object by object in creation order.</summary>
+        static void StartNew()
+        {
             foreach (var go in Objects.ToList())
                 foreach (var c in go.components.OfType<MonoBehaviour>().ToList())
                     if (c.enabledCalled && !c.destroyed && !c.started)
@@ -153,7 +155,6 @@ namespace UnityEngine
                         c.started = true;
                         Call(c, "Start");
                     }
-            SceneManager.RaiseActiveSceneChanged(old, SceneManager.GetActiveScene());
         }
 
         /// <summary>Brings a component's callbacks in line with its object's state.</summary>
