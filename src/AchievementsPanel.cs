@@ -13,7 +13,7 @@ public class AchievementsPanel : MonoBehaviour
     public GameObject Exclamation;
 
     /// <summary>
-    /// The button stays hidden unless the highest tier is already 6 or more at start.
+    /// The button stays hidden unless the highest tier is already 5 or more at start, the same threshold as ShowExclamation.
     /// </summary>
     void Start()
     {
@@ -22,7 +22,7 @@ public class AchievementsPanel : MonoBehaviour
 
         DeactivateAchievements();
 
-        if (LevelManager.Instance.MaxWeaponTier >= 6)
+        if (LevelManager.Instance.MaxWeaponTier >= 5)
         {
             ActivateAchievements();
         }

@@ -53,10 +53,10 @@ public class OfflineManager : MonoBehaviour
         {
             if (!GameManager.Instance.CaseLoaded)
                 return;
+            SaveManager.Instance.LoadIdleTime(GlobalManager.Instance.CaseNumber);
             if (!IdleTimeOK)
                 return;
 
-            SaveManager.Instance.LoadIdleTime(GlobalManager.Instance.CaseNumber);
             SetupWorld();
 
             // check if we have been away for more than 5 mins

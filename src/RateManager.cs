@@ -37,8 +37,8 @@ public class RateManager : MonoBehaviour
 
     public void RateDenied()
     {
-        // Each refusal pushes the next prompt 600 seconds (10 minutes) later.
-        nextShow += 600;
+        // Each refusal puts the next prompt 600 seconds (10 minutes) after now.
+        nextShow = Time.realtimeSinceStartup + 600;
     }
 
 

@@ -29,6 +29,7 @@ public class SettingsPanel : MonoBehaviour
     public void SetSFX()
     {
         SettingsManager.Instance.SFX = !SettingsManager.Instance.SFX;
+        GlobalManager.Instance.Save();
         Setup();
     }
 

@@ -60,6 +60,7 @@ public class Weapon : Occupied
         Tier = Mathf.Max(GlobalManager.Instance.BetterCases, Tier);
         SetupWeapon();
         CheckRepeating();
+        MoneyManager.Instance.CheckMoneyPerSec();
     }
 
     private void OnDisable()
@@ -124,8 +125,8 @@ public class Weapon : Occupied
             if (currentTileOccupied is Weapon && (currentTileOccupied as Weapon).Tier == Tier &&
                 Tier < WeaponsBase.Instance.WeaponsCount - 1)
             {
-                (currentTileOccupied as Weapon).Upgrade();
                 gameObject.SetActive(false);
+                (currentTileOccupied as Weapon).Upgrade();
                 CheckRepeating();
             }
             else if (currentTileOccupied == null)

@@ -89,8 +89,13 @@ public class BoardTests : TestGame
         var shown = Play("wait 3.1", "show");
 
         Assert.Contains("Money: 8\n", shown);
-        Assert.Contains("MoneyPerSec: 2/SEC", shown);
+        Assert.Contains("MoneyPerSec: 2.66/SEC", shown);
         Assert.Equal(8, MoneyManager.Instance.Money);
+
+        Play("key Escape", "wait 1");
+        Seed(0, Stored(tiers: new[] { 0, 0 }));
+        Open(0);
+        Assert.Contains("MoneyPerSec: 0.66/SEC", Play("drag 0 1", "wait 0.2", "show"));
     }
 
     [Fact]

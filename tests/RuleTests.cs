@@ -115,7 +115,8 @@ public class RuleTests : TestGame
     [Fact]
     public void MoneyIsShortenedWithUnitsAndTwoDecimalsCut()
     {
-        Assert.Equal("999", NumbersTools.Format(999.9));
+        Assert.Equal("0.66", NumbersTools.Format(2 / 3.0));
+        Assert.Equal("999.99", NumbersTools.Format(999.999));
         Assert.Equal("1.23K", NumbersTools.Format(1234));
         Assert.Equal("999.99K", NumbersTools.Format(999999));
         Assert.Equal("1M", NumbersTools.Format(1000000));

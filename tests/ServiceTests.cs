@@ -51,6 +51,9 @@ public class ServiceTests : TestGame
         Assert.Contains("Open URL: mailto:support@caldevio.example?subject=Case%20Merge!&body=Hello%20CaldeVio!", shown);
         Assert.Contains("Game services: achievements shown", shown);
         Assert.Contains("Game services: leaderboard cm_unlockedweapons shown", shown);
+
+        Restart();
+        Assert.Contains("SFXState: OFF", Play("click Settings", "show"));
     }
 
     [Fact]
@@ -95,13 +98,15 @@ public class ServiceTests : TestGame
     [Fact]
     public void ClosingTheRatePromptPutsItOffByTenMinutes()
     {
-        var next = RateManager.Instance.nextShow;
+        GlobalStatsManager.Instance.SetupLastItem(0, 0, 9);
+        Seed(0, Stored(tiers: new[] { 0 }));
+        Play("wait 900", "click Settings", "click SettingsClose", "wait 1");
+        Assert.Contains("RateText", Play("click OpenCase0", "wait 1", "show"));
 
-        Object.FindObjectOfType<RatePanel>().Show();
+        Assert.DoesNotContain("RateText", Play("click RateLater", "key Escape", "wait 1", "show"));
 
-        Assert.Equal(next + 600, RateManager.Instance.nextShow);
-        Assert.Contains("RateText", Play("show"));
-        Assert.DoesNotContain("RateText", Play("click RateLater", "show"));
+        Play("wait 600", "click Settings", "click SettingsClose", "wait 1");
+        Assert.Contains("RateText", Play("click OpenCase0", "wait 1", "show"));
     }
 
     [Fact]

@@ -41,6 +41,10 @@ public class ShopTests : TestGame
     [Fact]
     public void AchievementsShowProgressAndClaimPaysPrizeTimesIncome()
     {
+        Seed(0, Stored(maxTier: 5, tiers: new[] { 5 }));
+        Assert.Contains("[Achievements]", Open(0) + Play("show"));
+        Play("key Escape", "wait 1");
+
         var save = Stored(maxTier: 9, tiers: new[] { 9 });
         save.StatsMergesDone = 600;
         Seed(0, save);
@@ -67,14 +71,21 @@ public class ShopTests : TestGame
     [Fact]
     public void OfflineEarningsPayATenthOfIncomeAndDropCratesAndDoubleThroughAnAd()
     {
+        // A case's first session: a third a second for 600 or 601 s away.
+        var shown = Play("click OpenCase0", "wait 1", "tap 0", "wait 1", "pause 600", "show");
+        Assert.Contains("OfflineEarning: You earned : 20", shown);
+        Assert.Equal(5, Board().Values.Count(v => v.StartsWith("crate")));
+        Play("click OfflineClose", "key Escape", "wait 1");
+
         SeedAndLeave(0, Stored(maxTier: 3, tiers: new[] { 3, 3 }), 600);
+        shown = Play("click OpenCase0", "wait 0.5", "show");
 
-        var shown = Play("click OpenCase0", "wait 0.5", "show");
-
-        Assert.Contains("OfflineEarning: You earned : 320 / Watch an ad to double it to / 640", shown);
+        var earned = OfflineManager.Instance.IdleTimeMoney;
+        Assert.InRange(earned / (0.1 * 16 / 3), 599.99, 601.01);
+        Assert.Contains("OfflineEarning: You earned : " + NumbersTools.Format(earned) + " / Watch an ad to double it to / " + NumbersTools.Format(earned * 2), shown);
         Assert.Equal(4, Board().Values.Count(v => v.StartsWith("crate")));
         Play("click Double", "click Yes");
-        Assert.Equal(640, MoneyManager.Instance.Money, 3);
+        Assert.Equal(2 * earned, MoneyManager.Instance.Money, 3);
 
         Play("wait 1", "pause 3000");
         shown = Play("show");

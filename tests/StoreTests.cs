@@ -94,6 +94,7 @@ public class StoreTests : TestGame
         Assert.Equal(1.5f, GlobalManager.Instance.MysteryMultiplier);
 
         GlobalManager.Instance.BoughtBetterCases1();
+        Assert.Contains("MoneyPerSec: 0.66/SEC", Play("show"));
         Play("wait 5");
         var crate = Board().First(t => t.Value.StartsWith("crate")).Key;
         Play("tap " + crate, "wait 0.5");
