@@ -91,7 +91,7 @@ public class AdsManager : MonoBehaviour, IRewardedVideoAdListener, IInterstitial
 		{
 			LoadingPanel.Instance.ShowLoading("W8 M8");
 			// The delay lets the loading panel draw first; the second check covers state changing
-			// in those 0.3 seconds.
+			// in those 0.3 seconds and takes the panel down again when no ad follows.
 			Invoke("Interstitial", 0.3f);
 		}
 	}
@@ -102,13 +102,15 @@ public class AdsManager : MonoBehaviour, IRewardedVideoAdListener, IInterstitial
 		{
 			Appodeal.show(Appodeal.INTERSTITIAL);
 		}
+		else
+			LoadingPanel.Instance.HideLoading();
 	}
 
 	IEnumerator StartBanner()
 	{
-		// Polls every frame until the bottom banner can be shown, so it never shows before the SDK
+		// Polls every frame until the top banner can be shown, so it never shows before the SDK
 		// is ready.
-		while (!Appodeal.canShow(Appodeal.BANNER_BOTTOM))
+		while (!Appodeal.canShow(Appodeal.BANNER_TOP))
 		{
 			yield return null;
 		}
@@ -155,7 +157,7 @@ public class AdsManager : MonoBehaviour, IRewardedVideoAdListener, IInterstitial
 
 	public void HideBanner()
 	{
-		Appodeal.hide(Appodeal.BANNER_BOTTOM);
+		Appodeal.hide(Appodeal.BANNER_TOP);
 	}
 
 	public bool CanShowRewarded()

@@ -62,6 +62,7 @@ public class Box : Occupied
 	public void DropOn(Tile t, int tier, bool isMystery = false)
 	{
 		IsMystery = (isMystery);
+		opening = false;
 		Image.sprite = isMystery ? MysteryBox : WeaponsBase.Instance.CaseImage;
 
 		// Completes any running tween first so a reused pooled box starts from its end state.
@@ -92,6 +93,7 @@ public class Box : Occupied
 	public void DropSilently(Tile t, int tier, bool isMystery)
 	{
 		IsMystery = (isMystery);
+		opening = false;
 		Image.sprite = isMystery ? MysteryBox : WeaponsBase.Instance.CaseImage;
 
 		transform.DOKill(true);
@@ -112,8 +114,8 @@ public class Box : Occupied
 
 	public void Open()
 	{
-		// The flag stays true for a mystery box, because only the non-mystery branch resets it on
-		// completion.
+		// For a mystery box the flag stays true until Open(tier) completes or the box is dropped
+		// again, because only the non-mystery branch resets it on completion here.
 		opening = true;
 
 		if (IsMystery)

@@ -24,10 +24,23 @@ public class CaseRequirementsManager : MonoBehaviour
     {
         // Only the player-connected path runs with startup set, which re-reports cases that were
         // already notified.
-        UM_GameServiceManager.OnPlayerConnected += () => { StartCoroutine(CheckCasesNextFrame(true)); };
-        Purchaser.OnIAPDone += ProductName => { StartCoroutine(CheckCasesNextFrame(false)); };
-        LevelManager.OnMaxWeaponTierChanged += () => { StartCoroutine(CheckCasesNextFrame(false)); };
+        UM_GameServiceManager.OnPlayerConnected += UM_GameServiceManager_OnPlayerConnected;
+        Purchaser.OnIAPDone += Purchaser_OnIAPDone;
+        LevelManager.OnMaxWeaponTierChanged += LevelManager_OnMaxWeaponTierChanged;
     }
+
+    private void OnDisable()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= UM_GameServiceManager_OnPlayerConnected;
+        Purchaser.OnIAPDone -= Purchaser_OnIAPDone;
+        LevelManager.OnMaxWeaponTierChanged -= LevelManager_OnMaxWeaponTierChanged;
+    }
+
+    void UM_GameServiceManager_OnPlayerConnected() { StartCoroutine(CheckCasesNextFrame(true)); }
+
+    void Purchaser_OnIAPDone(string ProductName) { StartCoroutine(CheckCasesNextFrame(false)); }
+
+    void LevelManager_OnMaxWeaponTierChanged() { StartCoroutine(CheckCasesNextFrame(false)); }
 
     IEnumerator CheckCasesNextFrame(bool startup)
     {

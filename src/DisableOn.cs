@@ -16,6 +16,11 @@ public class DisableOn : MonoBehaviour
 		{
 			this.gameObject.SetActive(false);
 		}
+		#elif UNITY_IOS
+		if(_Disable == Disable.iOS)
+		{
+			this.gameObject.SetActive(false);
+		}
 		#endif		
 	}
 }

@@ -49,10 +49,12 @@ public class GlobalStatsManager : MonoBehaviour {
                 save.UnlockedInCases = new List<int>();
             }
 
-            // Pads both lists in step to one more entry than the case count, so indexing by any
-            // case ID is in range.
+            // Pads each list to one more entry than the case count, so indexing by any case ID is in
+            // range.
             while(save.UnlockedInCases.Count <= Cases.Instance.cases.Count) {
                 save.UnlockedInCases.Add(0);
+            }
+            while(save.OpenedCases.Count <= Cases.Instance.cases.Count) {
                 save.OpenedCases.Add(false);
             }
         }
@@ -67,9 +69,9 @@ public class GlobalStatsManager : MonoBehaviour {
     public void SetupLastItem(int weaponID, int caseID, int tier) {
         save.LastCase = caseID;
         save.LastItem = weaponID;
-        // Stores tier + 1 as the case's unlock count; a lower tier found later overwrites a higher
-        // one.
-        save.UnlockedInCases[caseID] = tier + 1;
+        // Stores tier + 1 as the case's unlock count; a lower tier found later leaves a higher
+        // count in place.
+        save.UnlockedInCases[caseID] = Mathf.Max(save.UnlockedInCases[caseID], tier + 1);
 
         Save();
     }

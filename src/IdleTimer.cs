@@ -8,7 +8,7 @@ public class IdleTimer : MonoBehaviour {
 	/// </summary>
 	static double GetAndroidElapsedRealtime()
 	{
-		AndroidJavaObject clock = new AndroidJavaObject("android.os.SystemClock");
+		AndroidJavaClass clock = new AndroidJavaClass("android.os.SystemClock");
 		long elapsedRealtime = clock.CallStatic<long>("elapsedRealtime");
 		return System.Convert.ToDouble(elapsedRealtime / 1000);
 	}
@@ -20,6 +20,10 @@ public class IdleTimer : MonoBehaviour {
 
 	public static double GetElapsedTime()
 	{
+#if UNITY_ANDROID && !UNITY_EDITOR
 		return IdleTimer.GetAndroidElapsedRealtime();
+#else
+		return IdleTimer.GetAppleElapsedRealtime();
+#endif
 	}
 }

@@ -32,7 +32,17 @@ public class LoadingImage : MonoBehaviour
 
         // Every active-scene change fades this overlay out, so a screen opened before LoadScene
         // clears itself once the new scene is active.
-        SceneManager.activeSceneChanged += (arg0, arg1) => { HideLoadingImage(); };
+        SceneManager.activeSceneChanged += SceneManager_activeSceneChanged;
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.activeSceneChanged -= SceneManager_activeSceneChanged;
+    }
+
+    void SceneManager_activeSceneChanged(Scene arg0, Scene arg1)
+    {
+        HideLoadingImage();
     }
 
     public void LaunchLoadingImage(bool launchCase, int caseNumber=0)

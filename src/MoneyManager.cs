@@ -30,16 +30,21 @@ public class MoneyManager : MonoBehaviour
     void OnEnable()
     {
 
-        Weapon.OnWeaponOpened += (int Tier) =>
-        {
-            CheckMoneyPerSec();
-        };
+        Weapon.OnWeaponOpened += Weapon_OnWeaponChanged;
 
-        Weapon.OnWeaponUpgrade += (int Tier) =>
-        {
-            CheckMoneyPerSec();
-        };
+        Weapon.OnWeaponUpgrade += Weapon_OnWeaponChanged;
 
+    }
+
+    void OnDisable()
+    {
+        Weapon.OnWeaponOpened -= Weapon_OnWeaponChanged;
+        Weapon.OnWeaponUpgrade -= Weapon_OnWeaponChanged;
+    }
+
+    void Weapon_OnWeaponChanged(int Tier)
+    {
+        CheckMoneyPerSec();
     }
 
     public void AddMoney(double amount)

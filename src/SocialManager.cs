@@ -8,11 +8,12 @@ public class SocialManager : MonoBehaviour {
 
     void Awake()
     {
-        // A second instance destroys its object but still takes over Instance on the next line.
+        // A second instance destroys its object and leaves Instance to the first.
         if(Instance != null)
         {
             Debug.LogError("You can't make multiple instancies of Social Manager! Destroing...");
             Destroy(gameObject);
+            return;
         }
 
         Instance = this;

@@ -33,12 +33,25 @@ public class StatsManager : MonoBehaviour {
 
     void OnEnable()
     {
-        // These lambdas cannot be unsubscribed and no OnDisable exists, so each re-enable adds
-        // another handler and counts twice.
-        ShopManager.OnItemBought += (int tier) => BoxesBought++;
-        Weapon.OnWeaponUpgrade += (int Tier) => MergesDone++;
-        BoxButton.OnBoxButtonTapped += () => BoxButtonTapped++;
-        Weapon.OnWeaponOpened += (int Tier) => BoxesOpened++;
-        Box.OnMysteryBoxOpened += (Box tier) => MysteryBoxesOpened++;
+        ShopManager.OnItemBought += ShopManager_OnItemBought;
+        Weapon.OnWeaponUpgrade += Weapon_OnWeaponUpgrade;
+        BoxButton.OnBoxButtonTapped += BoxButton_OnBoxButtonTapped;
+        Weapon.OnWeaponOpened += Weapon_OnWeaponOpened;
+        Box.OnMysteryBoxOpened += Box_OnMysteryBoxOpened;
     }
+
+    void OnDisable()
+    {
+        ShopManager.OnItemBought -= ShopManager_OnItemBought;
+        Weapon.OnWeaponUpgrade -= Weapon_OnWeaponUpgrade;
+        BoxButton.OnBoxButtonTapped -= BoxButton_OnBoxButtonTapped;
+        Weapon.OnWeaponOpened -= Weapon_OnWeaponOpened;
+        Box.OnMysteryBoxOpened -= Box_OnMysteryBoxOpened;
+    }
+
+    void ShopManager_OnItemBought(int tier) { BoxesBought++; }
+    void Weapon_OnWeaponUpgrade(int Tier) { MergesDone++; }
+    void BoxButton_OnBoxButtonTapped() { BoxButtonTapped++; }
+    void Weapon_OnWeaponOpened(int Tier) { BoxesOpened++; }
+    void Box_OnMysteryBoxOpened(Box tier) { MysteryBoxesOpened++; }
 }

@@ -60,7 +60,8 @@ public class UnlockingContainerPanel : MonoBehaviour
 
     private void GuiManager_OnClosingCase()
     {
-        Close();
+        if (panel.gameObject.activeSelf)
+            Close();
     }
 
     public void Show(Box box)
@@ -218,6 +219,7 @@ public class UnlockingContainerPanel : MonoBehaviour
         {
             Debug.Log("open box");
             box.Open(tier);
+            box = null;
         }
 
         Hide();
@@ -232,6 +234,7 @@ public class UnlockingContainerPanel : MonoBehaviour
         {
             Debug.Log("open box");
             box.Open(tier);
+            box = null;
         }
        
         tier = -1;

@@ -324,6 +324,7 @@ public class Weapon : Occupied
             w.FrameSpriteRenderer.enabled = false;
             w.FrameBckSpriteRenderer.enabled = false;
         }
+        CheckRepeating();
     }
 
     #endregion

@@ -92,10 +92,15 @@ public class BoardTests : TestGame
         Assert.Contains("MoneyPerSec: 2.66/SEC", shown);
         Assert.Equal(8, MoneyManager.Instance.Money);
 
+        var firstStats = StatsManager.Instance;
         Play("key Escape", "wait 1");
         Seed(0, Stored(tiers: new[] { 0, 0 }));
         Open(0);
+        var raised = 0;
+        MoneyManager.OnMoneyPerSecChanged += () => raised++;
         Assert.Contains("MoneyPerSec: 0.66/SEC", Play("drag 0 1", "wait 0.2", "show"));
+        Assert.Equal(1, raised);
+        Assert.Equal(0, firstStats.MergesDone);
     }
 
     [Fact]
@@ -129,6 +134,12 @@ public class BoardTests : TestGame
         Assert.Contains("Analytics: Complete WeaponsUnlocked score 4", played);
         Assert.Equal(3, GlobalStatsManager.Instance.LastItem.ID);
         Assert.Equal(4, GlobalStatsManager.Instance.CountForCase(0));
+
+        Play("key Escape", "wait 1");
+        Seed(0, Stored(maxTier: 1, tiers: new[] { 1, 1 }));
+        Open(0);
+        Play("drag 0 1");
+        Assert.Equal(4, GlobalStatsManager.Instance.CountForCase(0));
     }
 
     [Fact]
@@ -154,6 +165,12 @@ public class BoardTests : TestGame
 
         Play("click ContainerClose", "wait 0.5");
         Assert.StartsWith("Pistols " + (second + 1), Board()[1]);
+
+        Play("wait 10");
+        Assert.Contains("crate of level 1", Board().Values);
+        Play("key Escape", "wait 1");
+        Open(0);
+        Assert.Contains("crate of level 1", Board().Values);
     }
 
     [Fact]

@@ -19,6 +19,10 @@ public class ServiceTests : TestGame
         Assert.False(LoadingPanel.Instance.Loading.activeSelf);
 
         Assert.DoesNotContain("interstitial shown", Play("wait 60", "click Settings", "click SettingsClose", "wait 1"));
+
+        UM_InAppPurchaseManager.Client.PayWith("GPA.0002");
+        Play("wait 120", "click Settings", "click SettingsClose", "click OpenCase6", "click PremiumBuy", "wait 1");
+        Assert.False(LoadingPanel.Instance.Loading.activeSelf);
     }
 
     [Fact]

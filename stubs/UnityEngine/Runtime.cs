@@ -1,6 +1,6 @@
 // Stand-in for Unity's runtime services: Time, Input, Debug, Application, PlayerPrefs (kept in a
 // JSON file), JsonUtility, WWW.EscapeURL, ScreenCapture (no renderer: a blank PNG), the Android
-// device's clock through AndroidJavaObject, and the attributes that the scripts carry.
+// device's clock through AndroidJavaClass, and the attributes that the scripts carry.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -129,12 +129,17 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The Android device: only android.os.SystemClock.elapsedRealtime answers.</summary>
+    /// <summary>
+    /// The Android device: only android.os.SystemClock.elapsedRealtime answers, called through its
+    /// class; no object of a Java class can be made (SystemClock has no public constructor).
+    /// </summary>
     public class AndroidJavaObject
     {
         readonly string className;
 
-        public AndroidJavaObject(string className) { this.className = className; }
+        public AndroidJavaObject(string className) { throw new NotSupportedException("new " + className + "() is not on this device"); }
+
+        internal AndroidJavaObject(string className, bool isClass) { this.className = className; }
 
         public T CallStatic<T>(string methodName)
         {
@@ -142,6 +147,11 @@ namespace UnityEngine
                 return (T)(object)Engine.DeviceMilliseconds;
             throw new NotSupportedException(className + "." + methodName + " is not on this device");
         }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className, true) { }
     }
 
     public sealed class HideInInspector : Attribute { }
