@@ -20,10 +20,10 @@ public class Achievement
     {
     }
 
-    public Achievement(string name, string desctiption, int[] steps, double[] prizes, AchievementType type)
+    public Achievement(string name, string description, int[] steps, double[] prizes, AchievementType type)
     {
         Name = name;
-        Description = desctiption;
+        Description = description;
         Steps = steps;
         Prizes = prizes;
         AchievementType = type;

@@ -64,7 +64,7 @@ public class CameraControl : MonoBehaviour
 		transform.DOMove(m_DesiredPosition, 1f);
 		m_Camera.DOOrthoSize(m_DesiredSize, 1f).OnComplete(() =>
 			{
-				AdjustCameraPosToVieport();
+				AdjustCameraPosToViewport();
 			});
 	}
 
@@ -165,7 +165,7 @@ public class CameraControl : MonoBehaviour
 		m_Camera.orthographicSize = FindRequiredSize ();
 	}
 
-	private void AdjustCameraPosToVieport()
+	private void AdjustCameraPosToViewport()
 	{
 		w1 = m_Camera.ScreenToWorldPoint(m_ScreenCenter);
 		w2 = m_Camera.ScreenToWorldPoint(m_ViewportCenter);

@@ -33,10 +33,10 @@ public class CaseLockedBuy : MonoBehaviour
         }
 
         // cases is indexed directly by case number, so it needs at least caseNumber+1 entries.
-        CaseData caseCaseData = Cases.Instance.cases[caseNumber];
-        CaseImage.sprite = caseCaseData.Image;
-        Title.text = string.Format("{0} case", caseCaseData.Name);
-        Description.text = string.Format("Unlock {0} now!", caseCaseData.Name);
+        CaseData caseData = Cases.Instance.cases[caseNumber];
+        CaseImage.sprite = caseData.Image;
+        Title.text = string.Format("{0} case", caseData.Name);
+        Description.text = string.Format("Unlock {0} now!", caseData.Name);
         Price.text = Purchaser.Instance.LocalizedPrice(productID);
     }
 

@@ -20,12 +20,12 @@ public class CaseLockedUnlock : MonoBehaviour
         // CheckIfIsAvailable.
         int count = caseNumber * 2 + 6;
 
-        CaseData caseCaseData = Cases.Instance.cases[caseNumber];
+        CaseData caseData = Cases.Instance.cases[caseNumber];
         // Progress counts finds from case caseNumber-1.
         CaseData prevCaseData = Cases.Instance.cases[caseNumber - 1];
 
-        CaseImage.sprite = caseCaseData.Image;
-        Title.text = string.Format("{0} case", caseCaseData.Name);
+        CaseImage.sprite = caseData.Image;
+        Title.text = string.Format("{0} case", caseData.Name);
         Description.text = string.Format("Discover {0} {1}", count, prevCaseData.Name);
         CaseName.text = prevCaseData.Name;
         Counter.text = string.Format("{0}/{1}", GlobalStatsManager.Instance.CountForCase(prevCaseData.ID), count);

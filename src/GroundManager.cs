@@ -46,13 +46,13 @@ public class GroundManager : MonoBehaviour {
     public void DropBox(int tier = 0, bool mysteryBox = false)
     {
         if(CanDropBox()) {
-            List<Tile> AvaiableTiles = Tiles.Where(t => !t.IsOccupied).ToList();
+            List<Tile> availableTiles = Tiles.Where(t => !t.IsOccupied).ToList();
 
             if(tier == 0) {
                 tier = GlobalManager.Instance.BetterCases;
             }
 
-            AbstractPool<Box>.Instance.Next().DropOn(AvaiableTiles[UnityEngine.Random.Range(0, AvaiableTiles.Count)], tier, mysteryBox);
+            AbstractPool<Box>.Instance.Next().DropOn(availableTiles[UnityEngine.Random.Range(0, availableTiles.Count)], tier, mysteryBox);
         }
     }
     

@@ -59,7 +59,7 @@ public class GuiManager : MonoBehaviour
     }
 
     void OnEnable() {
-		LevelManager.OnPoinstChanged += LevelManager_OnPoinstChanged;
+		LevelManager.OnPointsChanged += LevelManager_OnPointsChanged;
 		LevelManager.OnLevelUp += LevelManager_OnLevelUp;
 		MoneyManager.OnMoneyChanged += MoneyManager_OnMoneyChanged;
         MoneyManager.OnMoneyPerSecChanged += MoneyManager_OnMoneyPerSecChanged;
@@ -72,7 +72,7 @@ public class GuiManager : MonoBehaviour
 	}
 
 	void OnDisable() {
-		LevelManager.OnPoinstChanged -= LevelManager_OnPoinstChanged;
+		LevelManager.OnPointsChanged -= LevelManager_OnPointsChanged;
 		LevelManager.OnLevelUp -= LevelManager_OnLevelUp;
 		MoneyManager.OnMoneyChanged -= MoneyManager_OnMoneyChanged;
         MoneyManager.OnMoneyPerSecChanged -= MoneyManager_OnMoneyPerSecChanged;
@@ -97,7 +97,7 @@ public class GuiManager : MonoBehaviour
         SetupLevelHUD();
     }
 
-	private void LevelManager_OnPoinstChanged() {
+	private void LevelManager_OnPointsChanged() {
 		SetupLevelHUD();
 	}
 

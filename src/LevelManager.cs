@@ -10,7 +10,7 @@ public class LevelManager : MonoBehaviour
     public static event LevelUp OnLevelUp;
     public delegate void LevelUp(int currentLevel);
 
-    public static event PointsChanged OnPoinstChanged;
+    public static event PointsChanged OnPointsChanged;
     public delegate void PointsChanged();
 
     public static event MaxWeaponTierChanged OnMaxWeaponTierChanged;
@@ -146,12 +146,12 @@ public class LevelManager : MonoBehaviour
 
     void Weapon_OnWeaponOpened(int tier)
     {
-        int extrPoints = 0;
+        int extraPoints = 0;
         for (int i = tier; i>0;i--)
         {
-            extrPoints += i;
+            extraPoints += i;
         }
-        AddPoint(extrPoints);
+        AddPoint(extraPoints);
         CheckTier(tier);
     }
 
@@ -163,8 +163,8 @@ public class LevelManager : MonoBehaviour
         {
             UpgradeLevel();
         }
-        if (OnPoinstChanged != null)
-            OnPoinstChanged();
+        if (OnPointsChanged != null)
+            OnPointsChanged();
     }
 
     void UpgradeLevel()

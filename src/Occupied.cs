@@ -13,16 +13,16 @@ public class Occupied : MonoBehaviour
         if (this is Box)
             (this as Box).Image.transform.DOKill(true);
 
-        bool sortingOrder = this is Weapon;
+        bool isWeapon = this is Weapon;
 
-        if (sortingOrder)
+        if (isWeapon)
         {
             (this as Weapon).RaritySpriteRenderer.gameObject.SetActive(false);
             (this as Weapon).WeaponSpriteRenderer.sortingOrder = 9;
 
         }
 
-        transform.DOMove(tile.transform.position, 0.05f).SetEase(Ease.InOutSine).OnComplete(()=> { if (sortingOrder) {
+        transform.DOMove(tile.transform.position, 0.05f).SetEase(Ease.InOutSine).OnComplete(()=> { if (isWeapon) {
                 (this as Weapon).RaritySpriteRenderer.gameObject.SetActive(true);
                 (this as Weapon).WeaponSpriteRenderer.sortingOrder = 2;
             } });

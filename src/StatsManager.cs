@@ -53,5 +53,5 @@ public class StatsManager : MonoBehaviour {
     void Weapon_OnWeaponUpgrade(int Tier) { MergesDone++; }
     void BoxButton_OnBoxButtonTapped() { BoxButtonTapped++; }
     void Weapon_OnWeaponOpened(int Tier) { BoxesOpened++; }
-    void Box_OnMysteryBoxOpened(Box tier) { MysteryBoxesOpened++; }
+    void Box_OnMysteryBoxOpened(Box box) { MysteryBoxesOpened++; }
 }

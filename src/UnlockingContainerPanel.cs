@@ -251,7 +251,7 @@ public class UnlockingContainerPanel : MonoBehaviour
             if (PlayerPrefs.GetInt("UpgradeInfoShow") < 3)
             {
                 RegisterToYesNo();
-                YesNoPanel.Instance.ShowUpgarde();
+                YesNoPanel.Instance.ShowUpgrade();
                 PlayerPrefs.SetInt("UpgradeInfoShow", PlayerPrefs.GetInt("UpgradeInfoShow") + 1);
             }
             else

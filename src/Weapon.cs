@@ -219,7 +219,7 @@ public class Weapon : Occupied
             return;
 
         IsMoving = false;
-        StopHiglight();
+        StopHighlight();
     }
 
     void EasyTouch_On_TouchDown(Gesture gesture)
@@ -256,7 +256,7 @@ public class Weapon : Occupied
                     });
             }
 
-            StopHiglight();
+            StopHighlight();
         }
         catch (Exception e)
         {
@@ -317,7 +317,7 @@ public class Weapon : Occupied
         }
     }
 
-    private void StopHiglight()
+    private void StopHighlight()
     {
         foreach (var w in AbstractPool<Weapon>.Instance.ActiveElements())
         {

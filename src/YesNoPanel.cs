@@ -18,7 +18,7 @@ public class YesNoPanel : MonoBehaviour
         Instance = this;
 	}
 
-    public void ShowUpgarde()
+    public void ShowUpgrade()
     {
         InfoText.text = "Do you want to watch\na video  <sprite=0> AD\nand upgrade your skin?";
         Show();
