@@ -47,7 +47,7 @@ public abstract class AbstractPool<T> : MonoBehaviour where T : MonoBehaviour
 
         for (int i = 0; i < Amount; i++)
         {
-            objectsPool[i] = Instantiate(ObjectPrefab) as T;
+            objectsPool[i] = Instantiate(ObjectPrefab);
             objectsPool[i].gameObject.SetActive(false);
             objectsPool[i].transform.SetParent(transform, false);
         }

@@ -61,7 +61,7 @@ public class AchievementItemElement : MonoBehaviour
             DescriptionText.text = _a.CurrentDescription;
             ClaimButton.interactable = AchievementsManager.Instance.AchievementCompleted(_a) >= 1;
             ClaimText.text = AchievementsManager.Instance.AchievementCompleted(_a) >= 1 ? "Claim" : "Reward";
-            New.enabled = AchievementsManager.Instance.AchievementCompleted(_a) >= 1 ? true : false;
+            New.enabled = AchievementsManager.Instance.AchievementCompleted(_a) >= 1;
             // The prize scales with current income: a 200 prize at 5 per second shows 1000.
             PrizeText.text = NumbersTools.Format(_a.Prizes[_a.Level]*MoneyManager.Instance.MoneyPerSec);
             PercentDoneBar.SetValueF(AchievementsManager.Instance.AchievementCompleted(_a));

@@ -61,7 +61,7 @@ public class Box : Occupied
 	static TweenCallback dr, ds;
 	public void DropOn(Tile t, int tier, bool isMystery = false)
 	{
-		IsMystery = (isMystery);
+		IsMystery = isMystery;
 		opening = false;
 		Image.sprite = isMystery ? MysteryBox : WeaponsBase.Instance.CaseImage;
 
@@ -92,7 +92,7 @@ public class Box : Occupied
 	/// </summary>
 	public void DropSilently(Tile t, int tier, bool isMystery)
 	{
-		IsMystery = (isMystery);
+		IsMystery = isMystery;
 		opening = false;
 		Image.sprite = isMystery ? MysteryBox : WeaponsBase.Instance.CaseImage;
 

@@ -41,7 +41,7 @@ public class CameraControl : MonoBehaviour
 		m_ViewportYMultiplier = Mathf.Abs(m_BottomRightViewport.position.y - m_TopLeftViewport.position.y) / m_Canvas.pixelRect.height;
 		m_ViewportXMultiplier = Mathf.Abs(m_BottomRightViewport.position.x - m_TopLeftViewport.position.x) / m_Canvas.pixelRect.width;
 
-		m_ScreenCenter = new Vector3((float)m_Canvas.pixelRect.width / 2, (float)m_Canvas.pixelRect.height / 2, 0);
+		m_ScreenCenter = new Vector3(m_Canvas.pixelRect.width / 2, m_Canvas.pixelRect.height / 2, 0);
 		m_ViewportCenter = new Vector3(
 			                    m_TopLeftViewport.position.x + (m_BottomRightViewport.position.x - m_TopLeftViewport.position.x) / 2,
 			                    m_BottomRightViewport.position.y + (m_TopLeftViewport.position.y - m_BottomRightViewport.position.y) / 2,

@@ -222,8 +222,7 @@ public class GlobalManager : MonoBehaviour
     
     GlobalSave GlobalFromBytes(byte[] data)
     {
-        GlobalSave save = JsonUtility.FromJson<GlobalSave>(System.Text.Encoding.UTF8.GetString(data));
-        return save;
+        return JsonUtility.FromJson<GlobalSave>(System.Text.Encoding.UTF8.GetString(data));
     }
 
     /// <summary>

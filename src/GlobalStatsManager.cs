@@ -159,8 +159,7 @@ public class GlobalStatsManager : MonoBehaviour {
 
     public GlobalStatsSave GlobalStatsFromBytes(byte[] data)
     {
-        GlobalStatsSave save = JsonUtility.FromJson<GlobalStatsSave>(System.Text.Encoding.UTF8.GetString(data));
-        return save;
+        return JsonUtility.FromJson<GlobalStatsSave>(System.Text.Encoding.UTF8.GetString(data));
     }
     #endregion
 }

@@ -134,7 +134,7 @@ public class GuiManager : MonoBehaviour
 	void SetupLevelHUD()
 	{
 		// Fill fraction, e.g. 30 of 120 points gives 0.25; PointForNextLevel must not be zero.
-		LevelBar.SetValueF((float)LevelManager.Instance.CurrentPoints / (float)LevelManager.Instance.PointForNextLevel);
+		LevelBar.SetValueF((float)LevelManager.Instance.CurrentPoints / LevelManager.Instance.PointForNextLevel);
 		this.RankText.text = LevelManager.Instance.CurrentRankName.ToUpper();
 		this.LevelText.text = string.Format("Level {0}", LevelManager.Instance.CurrentLevel);
 		this.PointsText.text = string.Format("{0}/{1}", LevelManager.Instance.CurrentPoints, LevelManager.Instance.PointForNextLevel);

@@ -96,7 +96,7 @@ public class IAPsResponse : MonoBehaviour
 		{
 		    Loading.SetActive(false);
 		    Title.text = "Restore Failed";
-		    Description.text = string.Format("Restore purchase failed.\nPlease try later.");
+		    Description.text = "Restore purchase failed.\nPlease try later.";
 
 		    ResponsePanel.SetActive(true);
             ShowCurtain();

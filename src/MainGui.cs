@@ -24,7 +24,7 @@ public class MainGui : MonoBehaviour {
         LastItemImage.sprite = GlobalStatsManager.Instance.LastItem.Image;
         UnlockedCasesText.text = string.Format("{0}/{1}", GlobalStatsManager.Instance.UnlockedCases, GlobalStatsManager.Instance.AllCases);
         UnlockedWeaponsText.text = string.Format("{0}/{1}", GlobalStatsManager.Instance.UnlockedWeapons, GlobalStatsManager.Instance.AllWeapons);
-        var percentUnlocked = (float)GlobalStatsManager.Instance.UnlockedWeapons / (float)GlobalStatsManager.Instance.AllWeapons;
+        var percentUnlocked = (float)GlobalStatsManager.Instance.UnlockedWeapons / GlobalStatsManager.Instance.AllWeapons;
         UnlockedBar.SetValueF(percentUnlocked);
         UnlockedPercent.text = string.Format("{0:0%}", percentUnlocked);
 

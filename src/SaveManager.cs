@@ -157,8 +157,7 @@ public class SaveManager : MonoBehaviour {
             formatter.Binder = new SaveBinder();
             stream.Write(data, 0, data.Length);
             stream.Seek(0, SeekOrigin.Begin);
-            var ret = (CaseSave)formatter.Deserialize(stream);
-            return ret;
+            return (CaseSave)formatter.Deserialize(stream);
         }
     }
 

@@ -142,7 +142,7 @@ public class Weapon : Occupied
         }
 
         GetComponent<BoxCollider2D>().enabled = true;
-        transform.DOMove(t.transform.transform.position, 0.05f).SetEase(Ease.InOutSine).OnComplete(() =>
+        transform.DOMove(t.transform.position, 0.05f).SetEase(Ease.InOutSine).OnComplete(() =>
         {
             RaritySpriteRenderer.gameObject.SetActive(true);
             WeaponSpriteRenderer.sortingOrder = 2;
@@ -248,7 +248,7 @@ public class Weapon : Occupied
             }
             else
             {
-                transform.DOMove(CurrentTile.transform.transform.position, 0.05f).SetEase(Ease.InOutSine)
+                transform.DOMove(CurrentTile.transform.position, 0.05f).SetEase(Ease.InOutSine)
                     .OnComplete(() =>
                     {
                         RaritySpriteRenderer.gameObject.SetActive(true);

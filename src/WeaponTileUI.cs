@@ -28,9 +28,9 @@ public class WeaponTileUI : MonoBehaviour
 		// rarity.
 		if (SkinText != null)
 		{
-			NameText.text = string.Format("{0}", weapon.WeaponName);
+			NameText.text = weapon.WeaponName;
 			SkinText.text = string.Format("<color=#{1}>{0}", weapon.SkinName,
-				ColorUtility.ToHtmlStringRGB(CaseMergeUtils.ColorByRarity((weapon.Rarity))));
+				ColorUtility.ToHtmlStringRGB(CaseMergeUtils.ColorByRarity(weapon.Rarity)));
 		}
 		else
 		{
