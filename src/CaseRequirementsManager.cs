@@ -117,7 +117,7 @@ public class CaseRequirementsManager : MonoBehaviour
             if (GlobalStatsManager.Instance.IsCaseOpened(5))
                 return true;
 
-            if (GlobalStatsManager.Instance.UnlockedWeapons >= 60)
+            if (GlobalStatsManager.Instance.UnlockedWeapons >= PremiumCasesPanel.REQUIRED)
                 return true;
 
             return false;

@@ -79,6 +79,6 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public double Price(int tier)
     {
-        return WeaponsBase.Instance.ShopPrices[tier] * System.Math.Pow(1.15, ItemLevels[tier]);
+        return WeaponsBase.Instance.ShopPrices[tier] * System.Math.Pow(WeaponsBase.ShopMultiplier, ItemLevels[tier]);
     }
 }
